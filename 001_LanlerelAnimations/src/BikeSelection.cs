@@ -49,6 +49,7 @@ public class BikeSelection : MonoBehaviour
 		instance = this;
 
 		MAX_BIKES_TO_UNLOCK = 6;
+		TOTAL_BIKES_UNLCOKED = "totalBikesUnlocked";
 
 		rewarsdOfPlayer = "rewarsdOfPlayer_";
 
@@ -141,6 +142,16 @@ public class BikeSelection : MonoBehaviour
 		} else if (count >= bikeModels.Length - 1 && rightButton.gameObject.activeSelf) {
 			rightButton.gameObject.SetActive (false);
 		}
+
+		// A paid purchase of product n unlocks bike n; the response is cleared once handled.
+		if (JCBridge.inAppResponse >= 2 && JCBridge.inAppResponse <= bikeModels.Length) {
+			PlayerPrefs.SetInt("BikeStatus_"+JCBridge.inAppResponse,1);
+			CountBikesUnlock();
+			if (JCBridge.inAppResponse == count + 1) {
+				showSelectButton(true);
+			}
+			JCBridge.inAppResponse = 0;
+		}
 	}
 
 	/// <summary>
@@ -168,7 +179,7 @@ public class BikeSelection : MonoBehaviour
 			selectedItem = count;
 		} else {
 			if(JCBridge.inAppRequest == 0) {	
-				JCBridge.BuyInAppNumber(count-1);
+				JCBridge.BuyInAppNumber(count+1);
 				print("buy bike " + (count+1));
 			}	
 		}
@@ -346,7 +357,7 @@ public class BikeSelection : MonoBehaviour
 	void OnAdRewarded()
 	{
 
-		if (JCBridge.rewardVideoStatus == JCBridge.RewardVideoStatus.Watched) {
+		if (JCBridge.rewardVideoStatus == JCBridge.RewardVideoStatus.giveReward) {
 
 			print("bikeToUnlock " + bikeToUnlock);
 
@@ -367,12 +378,12 @@ public class BikeSelection : MonoBehaviour
 			}
 
 		}
-		else if (JCBridge.rewardVideoStatus == JCBridge.RewardVideoStatus.NotWatched) {
+		else if (JCBridge.rewardVideoStatus == JCBridge.RewardVideoStatus.dontGiveReward) {
 
 		}
 
 		// Clears the status so a later close event without a new video does not count again.
-		JCBridge.rewardVideoStatus = JCBridge.RewardVideoStatus.None;
+		JCBridge.rewardVideoStatus = JCBridge.RewardVideoStatus.none;
 
 
 	}

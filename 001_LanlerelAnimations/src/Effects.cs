@@ -42,7 +42,7 @@ public class Effects : MonoBehaviour {
 
 
 		playButton.enabled = true;
-		ButtonHandler.isPressedable = true;
+		ButtonHandler.isPressedable = false;
 		player1RectTransform =  Cha1.GetComponent<RectTransform>();
 		player1ActualPos =  player1RectTransform.localPosition;
 

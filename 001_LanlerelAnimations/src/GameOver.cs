@@ -25,8 +25,9 @@ public class GameOver : MonoBehaviour {
 	private bool notExecuted;				//Boolean which sets executions of events accordingly
 	private Vector3 actualScale;			//The actual scale of the game win and game lose menu
 
-	// Use this for initialization
-	void Start () {
+	// Runs when the panel first shows, before setString types the heading; a Start would run a
+	// frame later and clear it.
+	void Awake () {
 
 		resetAll();
 		notExecuted = true;

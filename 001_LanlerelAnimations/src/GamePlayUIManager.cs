@@ -303,9 +303,15 @@ public class GamePlayUIManager : MonoBehaviour {
 		SoundManager.instance.PauseEngineSound();
 		SoundManager.instance.BackgroundSound();
 		yield return new WaitForSeconds(1.5f);
-		ShowWinScreen();
+		// The win screen follows when the interstitial closes. An interstitial still ready was
+		// not shown (the gap between ads has not passed), so the screen shows now.
 		if(GoogleMobileAd.IsInterstitialReady && JCBridge.isAdsRemovedVal==0)
 		{
+			JCBridge.LaunchAdInterstitial();
+			if(GoogleMobileAd.IsInterstitialReady)
+			{
+				ShowWinScreen();
+			}
 		}
 		else
 		{

@@ -50,7 +50,13 @@ public class LocalPaymentManager: MonoBehaviour
             JCBridge.inAppRequest = 0;
         }
 
- 
+        // Product 1 removes ads. Read here because this object lives through every scene; bike
+        // products are read by BikeSelection.
+        if (JCBridge.inAppResponse == 1)
+        {
+            JCBridge.RemoveAds();
+            JCBridge.inAppResponse = 0;
+        }
     }
 
     private void Connected(UM_BillingConnectionResult br)
