@@ -98,7 +98,7 @@ public class BikeSelectionTests : World
 		Start("BikeSelection");
 		ShowBike(3);
 		Wait(2);
-		JCBridge.OnLaunchRewardVideoAd += () => Bikes.leftButtonClicked();
+		GoogleMobileAd.OnRewardedVideoStarted += () => Bikes.leftButtonClicked();
 		Bikes.OnWatchRewardAd();
 		Assert.Equal((1, 0), (Pref("rewarsdOfPlayer_3"), Pref("rewarsdOfPlayer_2")));
 	}
