@@ -22,6 +22,8 @@ public static class Program
 		{
 			Host.Load("GameEssential", true);
 		}
+		// The first frame runs before any command, as Unity runs it before any input.
+		Host.Frame();
 		string line;
 		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 		{

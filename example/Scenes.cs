@@ -39,7 +39,10 @@ public static class Scenes
 	static Transform Canvas ()
 	{
 		Make("Main Camera", null, typeof(Camera)).tag = "MainCamera";
-		return Make("Canvas", null, typeof(RectTransform)).transform;
+		// Where Unity puts a screen-space canvas: its centre at the screen's centre.
+		Transform canvas = Make("Canvas", null, typeof(RectTransform)).transform;
+		canvas.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+		return canvas;
 	}
 
 	static void FirstScene ()

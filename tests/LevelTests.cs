@@ -87,7 +87,12 @@ public class LevelTests : World
 		Assert.Equal((-1280f, 1280f), (Pos("LeftDoor").x, Pos("RightDoor").x));
 		Ui.closeDoor();
 		Wait(0.6f);
-		Assert.Equal(new Vector3(640, 360, 0), Pos("LeftDoor"));
+		Assert.Equal((Vector3.zero, Vector3.zero), (Pos("LeftDoor"), Pos("RightDoor")));
+
+		BikeController.crashed = true;
+		Buttons.RestartGameNormal();
+		Host.Frame();
+		Assert.True(Shown("HUD") && !Shown("HelpScreen"));
 	}
 
 	[Fact]
@@ -114,8 +119,10 @@ public class LevelTests : World
 		Start("level3");
 		Assert.True(Shown("LoadingScreen") && !Shown("HUD"));
 		Assert.False(GamePlayUIManager.isGameStart);
+		Buttons.rightButtonDown();
 		Wait(0.3f);
 		Assert.Equal("Loading.", TextOf("LoadingText"));
+		Assert.Equal(Vector3.zero, Find("Bike").transform.position);
 		Wait(2);
 		Assert.Equal("100%", TextOf("Percent"));
 		Assert.True(Shown("LoadingScreen"));
@@ -124,6 +131,8 @@ public class LevelTests : World
 		Assert.True(!Shown("LoadingScreen") && Shown("HUD"));
 		Assert.True(GamePlayUIManager.isGameStart);
 		Assert.False(ScrollLevel.isComingFromAreaScene);
+		Wait(0.5f);
+		Assert.True(Find("Bike").transform.position.z > 0);
 	}
 
 	[Fact]
@@ -193,10 +202,21 @@ public class LevelTests : World
 	public void Job13_LoseShowsThePanelAndPausesTheEngine ()
 	{
 		Start("level2");
+		BikeController.crashed = true;
+		GamePlayUIManager.score = 300;
 		Ui.ShowGameLost();
 		Assert.True(Shown("LoseMenu") && Shown("BlackBg") && !Shown("HUD"));
 		Assert.Contains("pauses engine", Printed);
 		Assert.False(GamePlayUIManager.isGameStart);
+
+		Buttons.RestartGameNormal();
+		Host.Frame();
+		Assert.Equal("Score :300", TextOf("Score"));
+		Buttons.rightButtonDown();
+		Wait(0.5f);
+		Assert.True(Find("Bike").transform.position.z > 0);
+		Buttons.PauseTheGame();
+		Assert.True(Shown("PauseMenu"));
 	}
 
 	[Fact]
@@ -212,6 +232,11 @@ public class LevelTests : World
 		Ui.restartFromCheckPoint();
 		Assert.False(BikeController.crashed || Bike.characterRagdoll.activeSelf);
 		Assert.Equal(new Vector3(0, 1, 50), Find("Bike").transform.position);
+		Buttons.rightButtonDown();
+		Wait(0.6f);
+		Assert.Equal(new Vector3(0, 1, 50), Find("Bike").transform.position);
+		Wait(0.3f);
+		Assert.True(Find("Bike").transform.position.z > 50);
 		Assert.True(BallFallingRolling.noseSpawnPoint && BoxSpawnPoint.boxSpawn);
 		Assert.Equal(-1f, Find("Tower").GetComponent<Animation>()["Take 001"].speed);
 		Assert.False(Shown("Dust"));

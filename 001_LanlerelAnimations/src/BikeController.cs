@@ -3,8 +3,9 @@ using System.Collections;
 
 /// <summary>
 /// The rider's bike, driven by the HUD's throttle and brake buttons. While the throttle is held it
-/// gains speed up to maxSpeed and moves forward; the brake slows it to a stop. A crashed bike does
-/// not move. crashed is static, so a level reloaded after a crash can tell.
+/// gains speed up to maxSpeed and moves forward; the brake slows it to a stop. A crashed bike, or
+/// one while GamePlayUIManager.isGameStart is false, does not move. crashed is static, so the
+/// Awakes of a level reloaded after a crash can tell; the new bike clears it in Start.
 /// </summary>
 public class BikeController : MonoBehaviour {
 
@@ -25,6 +26,10 @@ public class BikeController : MonoBehaviour {
 		instance = this;
 	}
 
+	void Start () {
+		crashed = false;
+	}
+
 	public void setAccelerate (bool status) {
 		accelerate = status;
 	}
@@ -38,7 +43,7 @@ public class BikeController : MonoBehaviour {
 	}
 
 	void FixedUpdate () {
-		if(crashed)
+		if(crashed || !GamePlayUIManager.isGameStart)
 		{
 			return;
 		}

@@ -121,6 +121,7 @@ public class GamePlayUIManager : MonoBehaviour {
 			gameplayInterface.gameObject.SetActive(false);
 			if(BikeController.crashed)
 			{
+				gameplayInterface.gameObject.SetActive(true);
 				helpScreen.gameObject.SetActive(false);
 			}
 			else
@@ -377,10 +378,11 @@ public class GamePlayUIManager : MonoBehaviour {
 	public void restartFromCheckPoint()
 	{
 		print("CheckPoint");
-		isGameStart = false;
 		// The ragdoll is hidden before a new bike is generated in its place.
 		BikeController.instance.characterRagdoll.SetActive(false);
 		SetActiveGamePlayInterface(true);
+		// After SetActiveGamePlayInterface, which sets it true: WaitToRegenerateBike starts play.
+		isGameStart = false;
 		GameManager.instance.GenrateNewBike();
 		SoundManager.instance.EngineSound();
 		SoundManager.instance.BackgroundSound();
