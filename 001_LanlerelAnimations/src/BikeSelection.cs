@@ -329,8 +329,8 @@ public class BikeSelection : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Resets the alert scale to zero before popping it up so a popup still running restarts
-	/// cleanly; the position is saved and put back around the stop.
+	/// Resets the alert scale to zero and stops a pending hide before popping it up so a popup still
+	/// running restarts cleanly; the position is saved and put back around the stop.
 	/// </summary>
 	void PopUpAlert (int num) {
 		print ("num " + num);
@@ -345,6 +345,7 @@ public class BikeSelection : MonoBehaviour
 		iTween.ScaleTo(rewardAlert.gameObject,iTween.Hash("scale",new Vector3(1,1,1),"time",.5f,"easeType",iTween.EaseType.easeOutBack));
 		rewardAlert.gameObject.SetActive(true);
 
+		StopCoroutine("DisableAlert1");
 		StartCoroutine("DisableAlert1");
 
 	}
@@ -370,7 +371,10 @@ public class BikeSelection : MonoBehaviour
 				// Once unlocked, the status key alone is enough; the count is saved only while
 				// below the threshold.
 				PlayerPrefs.SetInt("BikeStatus_"+bikeToUnlock,1);
-				instance.showSelectButton(true);
+				// Select is shown only while that bike is still the one on screen.
+				if (bikeToUnlock == count + 1) {
+					instance.showSelectButton(true);
+				}
 			} else {
 				PlayerPrefs.SetInt(rewarsdOfPlayer+bikeToUnlock,remainingNumOfRewards[bikeToUnlock-1]); 
 

@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine.UI;
 
 /// <summary>
-/// Spawns a trick text that grows to 1.5 times its size, then shrinks to zero and hides itself.
+/// Spawns a trick text that grows to 1.5 times its size, then shrinks to zero, hides and is destroyed.
 /// </summary>
 public class FlipText : MonoBehaviour {
 
@@ -55,5 +55,7 @@ public class FlipText : MonoBehaviour {
 	}
 	void disabledText(GameObject target) {
 		target.gameObject.SetActive(false);
+		// The spawned copy is the text's parent; destroying it keeps copies from piling up.
+		Destroy(target.transform.parent.gameObject);
 	}
 }

@@ -18,7 +18,6 @@ public class RateUs_Invoke : AkButtonListener
 	
 	
 	public void OpenRateUsURL(){
-		SoundManager.instance.playButtonSound();
 		Application.OpenURL (rateus_url);
 		print ("OpenRateUsURL Invoked");
 		

@@ -337,6 +337,8 @@ public class LocalAdManager : MonoBehaviour
 			GoogleMobileAd.OnRewardedVideoAdOpened -= OnRewardedVideoAdOpened;
 			
 			JCBridge.OnLaunchAdInterstitial -= ShowInterstitialAd;
+			JCBridge.OnHideBannerAd -= HideBanerAd;
+			JCBridge.OnShowBannerAd -= ShowBanerAd;
 			JCBridge.OnLaunchRewardVideoAd -= ShowRewardVideoAd;
 			JCBridge.OnRemoveAds -= DestroyBannerAd;
 		} else {

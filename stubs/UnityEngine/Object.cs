@@ -135,14 +135,19 @@ namespace UnityEngine
 		internal List<Host.Routine> routines = new List<Host.Routine>();
 
 		/// <summary>Runs the coroutine at once up to its first yield.</summary>
-		public void StartCoroutine(IEnumerator routine)
+		public void StartCoroutine(IEnumerator routine) { Run(routine, null); }
+
+		public void StartCoroutine(string methodName) { Run((IEnumerator)Host.Send(this, methodName, null), methodName); }
+
+		void Run(IEnumerator routine, string name)
 		{
-			var r = new Host.Routine { e = routine };
+			var r = new Host.Routine { e = routine, name = name };
 			routines.Add(r);
 			Host.Advance(this, r);
 		}
 
-		public void StartCoroutine(string methodName) { StartCoroutine((IEnumerator)Host.Send(this, methodName, null)); }
+		/// <summary>Ends the coroutines started by that name.</summary>
+		public void StopCoroutine(string methodName) { routines.RemoveAll(r => r.name == methodName); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}
