@@ -342,7 +342,7 @@ public class BikeSelection : MonoBehaviour
 		rewardAlert.position = pos;
 
 
-		iTween.ScaleTo(rewardAlert.gameObject,iTween.Hash("scale",new Vector3(1,1,1),"time",.5f,"easeType",iTween.EaseType.easeOutBack));
+		iTween.ScaleTo(rewardAlert.gameObject,iTween.Hash("scale",Vector3.one,"time",.5f,"easeType",iTween.EaseType.easeOutBack));
 		rewardAlert.gameObject.SetActive(true);
 
 		StopCoroutine("DisableAlert1");

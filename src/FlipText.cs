@@ -26,7 +26,7 @@ public class FlipText : MonoBehaviour {
 	}
 
 	public void instantiateFlipText(string textName) {
-		flipTextObj = Instantiate(flipTextPrefab, new Vector3(0,0,0), Quaternion.identity) as Transform;
+		flipTextObj = Instantiate(flipTextPrefab, Vector3.zero, Quaternion.identity) as Transform;
 		RectTransform child = flipTextObj.GetChild(0).GetComponent<RectTransform>();
 		// Copies the prefab scale before zoomIn sets it to zero; 1.5 times this is the peak size.
 		Vector3 childScale = new Vector3(child.localScale.x,child.localScale.y,child.localScale.z);
@@ -36,7 +36,7 @@ public class FlipText : MonoBehaviour {
 		zoomIn(child,childScale);
 	}
 	void zoomIn(RectTransform target,Vector3 actualScale) {
-		target.localScale = new Vector3(0,0,0);
+		target.localScale = Vector3.zero;
 
 		Vector3 scale1 = new Vector3(actualScale.x * 1.5f,actualScale.y * 1.5f, actualScale.z * 1.5f);
 

@@ -101,7 +101,7 @@ public class GameOver : MonoBehaviour {
 				// lets one tween finish before the next starts, so each star takes about 0.5 s.
 				yield return new WaitForSeconds(dur+0.001f);
 				//Animation of the star
-				iTween.ScaleTo(filledStarsArray[i].gameObject, iTween.Hash("scale", new Vector3(1.0f, 1.0f, 1.0f), "time", dur, "easeType", iTween.EaseType.easeOutSine, "isLocal", true));
+				iTween.ScaleTo(filledStarsArray[i].gameObject, iTween.Hash("scale", Vector3.one, "time", dur, "easeType", iTween.EaseType.easeOutSine, "isLocal", true));
 				yield return new WaitForSeconds(dur+0.001f);
 			}
 		}
