@@ -29,7 +29,7 @@ public class FlipText : MonoBehaviour {
 		flipTextObj = Instantiate(flipTextPrefab, Vector3.zero, Quaternion.identity) as Transform;
 		RectTransform child = flipTextObj.GetChild(0).GetComponent<RectTransform>();
 		// Copies the prefab scale before zoomIn sets it to zero; 1.5 times this is the peak size.
-		Vector3 childScale = new Vector3(child.localScale.x,child.localScale.y,child.localScale.z);
+		Vector3 childScale = child.localScale;
 
 		child.gameObject.SetActive(true);
 		child.GetComponent<Text>().text = textName;
@@ -44,17 +44,17 @@ public class FlipText : MonoBehaviour {
 		// The oncomplete callbacks are sent to this object, so zoomOut and disabledText must stay
 		// on FlipText with these names.
 		iTween.ScaleTo(target.gameObject,iTween.Hash("scale",scale1, "time",dur,"easeType",iTween.EaseType.easeInSine,"isLocal",true,
-		                                              "oncomplete","zoomOut","oncompleteparams",target.gameObject,"oncompletetarget",this.transform.gameObject));
+		                                              "oncomplete","zoomOut","oncompleteparams",target.gameObject,"oncompletetarget",gameObject));
 	}
 	void zoomOut(GameObject target) {
 		
 		float dur = .5f;
 		Vector3 scale = Vector3.zero;
-		iTween.ScaleTo(target.gameObject,iTween.Hash("scale",scale, "time",dur,"easeType",iTween.EaseType.easeOutSine,"isLocal",true,
-		                                              "oncomplete","disabledText","oncompleteparams",target.gameObject,"oncompletetarget",this.transform.gameObject));
+		iTween.ScaleTo(target,iTween.Hash("scale",scale, "time",dur,"easeType",iTween.EaseType.easeOutSine,"isLocal",true,
+		                                              "oncomplete","disabledText","oncompleteparams",target,"oncompletetarget",gameObject));
 	}
 	void disabledText(GameObject target) {
-		target.gameObject.SetActive(false);
+		target.SetActive(false);
 		// The spawned copy is the text's parent; destroying it keeps copies from piling up.
 		Destroy(target.transform.parent.gameObject);
 	}

@@ -21,8 +21,7 @@ public class LoadingBar : MonoBehaviour {
 		}
 		else
 		{
-			Transform mainParent = transform.parent;
-			mainParent.parent.gameObject.SetActive(false);
+			transform.parent.parent.gameObject.SetActive(false);
 		}
 	}
 
@@ -66,8 +65,7 @@ public class LoadingBar : MonoBehaviour {
 		ScrollLevel.isComingFromAreaScene = false;
 		GamePlayUIManager.instance.startGameAfterDelay(dur);
 		yield return new WaitForSeconds(dur);
-		Transform mainParent = transform.parent;
-		mainParent.parent.gameObject.SetActive(false);
+		transform.parent.parent.gameObject.SetActive(false);
 	}
 
 	IEnumerator loadingTxt()
