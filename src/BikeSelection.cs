@@ -43,7 +43,7 @@ public class BikeSelection : MonoBehaviour
 	public Text videoText;
 	string videoString;
 
-	string rewarsdOfPlayer = "rewarsdOfPlayer_";
+	string rewardsOfPlayer = "rewarsdOfPlayer_";
 
 	void Awake(){
 		instance = this;
@@ -51,7 +51,7 @@ public class BikeSelection : MonoBehaviour
 		MAX_BIKES_TO_UNLOCK = 6;
 		TOTAL_BIKES_UNLCOKED = "totalBikesUnlocked";
 
-		rewarsdOfPlayer = "rewarsdOfPlayer_";
+		rewardsOfPlayer = "rewarsdOfPlayer_";
 
 		remainingNumOfRewards = new int[bikeModels.Length];
 
@@ -66,7 +66,7 @@ public class BikeSelection : MonoBehaviour
 		// Starts at 1 because bike 1 is always unlocked on first run, so only later bikes can have
 		// reward progress to check.
 		for(int i = 1; i < remainingNumOfRewards.Length; i++) {	
-			remainingNumOfRewards[i] = PlayerPrefs.GetInt(rewarsdOfPlayer +(i+1));
+			remainingNumOfRewards[i] = PlayerPrefs.GetInt(rewardsOfPlayer +(i+1));
 
 			// Catches a bike whose saved video count already reached the threshold but whose
 			// status was never set, for example if the threshold was lowered.
@@ -125,8 +125,8 @@ public class BikeSelection : MonoBehaviour
 
 		if (videoString != videoText.text) {	
 			// Singular wording only when exactly one video remains.
-			string stXt = numberOfRewardsToUnlock - remainingNumOfRewards [count] == 1 ? "video" : "Videos";
-			videoText.text = "OR watch    " + stXt;
+			string videoWord = numberOfRewardsToUnlock - remainingNumOfRewards [count] == 1 ? "video" : "Videos";
+			videoText.text = "OR watch    " + videoWord;
 		}
 
 		// Hides the arrow at either end of the list so count stays within 0 to bikeModels.Length -
@@ -376,7 +376,7 @@ public class BikeSelection : MonoBehaviour
 					instance.showSelectButton(true);
 				}
 			} else {
-				PlayerPrefs.SetInt(rewarsdOfPlayer+bikeToUnlock,remainingNumOfRewards[bikeToUnlock-1]); 
+				PlayerPrefs.SetInt(rewardsOfPlayer+bikeToUnlock,remainingNumOfRewards[bikeToUnlock-1]); 
 
 				watchAdButton.gameObject.SetActive(true);
 			}

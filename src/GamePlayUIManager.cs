@@ -51,8 +51,6 @@ public class GamePlayUIManager : MonoBehaviour {
 	public static string TOTAL_COINS;			
 	public Text LevelCompleted;
 
-	private static System.Action dg;
-
 	//NOTE
 	/*int score = 
 	1) When player starts the game and player resume the game = score is set to 0

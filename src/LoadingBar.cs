@@ -36,13 +36,13 @@ public class LoadingBar : MonoBehaviour {
 		yield return new WaitForSeconds(0.5f);
 		float dist = rectTransform.parent.GetComponent<RectTransform>().sizeDelta.x;
 		float spdPerFrame = 10.0f;
-		float timee = 0.15f;
+		float duration = 0.15f;
 		while(rectTransform.sizeDelta.x<dist)
 		{
 			rectTransform.sizeDelta = new Vector2(rectTransform.sizeDelta.x+spdPerFrame , rectTransform.sizeDelta.y);
 			// Each wait lasts at least a frame, so a 600-wide track grows in 60 steps, about one
 			// second at 60 fps.
-			yield return new WaitForSeconds((timee)/(dist/spdPerFrame));
+			yield return new WaitForSeconds(duration/(dist/spdPerFrame));
 		}
 	}
 
@@ -50,12 +50,12 @@ public class LoadingBar : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(0.5f);
 		int count = 0;
-		float timee = 0.15f;
+		float duration = 0.15f;
 		int MAX_VALUE = 100;
 		while(count<MAX_VALUE)
 		{
 			count++;
-			yield return new WaitForSeconds((timee)/(MAX_VALUE));
+			yield return new WaitForSeconds(duration/MAX_VALUE);
 			durationText.text = string.Empty+count+"%"; 
 		}
 		
