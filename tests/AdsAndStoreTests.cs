@@ -16,7 +16,7 @@ public class AdsAndStoreTests : World
 	}
 
 	[Fact]
-	public void Job05_RemoveAdsPurchaseOnlyWhenPaid ()
+	public void RemoveAdsPurchaseOnlyWhenPaid ()
 	{
 		Start("FirstScene");
 		Buttons.onRemoveAds();
@@ -48,7 +48,7 @@ public class AdsAndStoreTests : World
 	}
 
 	[Fact]
-	public void Job06_BannerHidesAndShowsAndVideosLoad ()
+	public void BannerHidesAndShowsAndVideosLoad ()
 	{
 		Start("FirstScene");
 		Assert.Contains("banner 1 (SMART_BANNER) shown at LowerCenter", Printed);

@@ -15,7 +15,7 @@ public class BikeSelectionTests : World
 	}
 
 	[Fact]
-	public void Job07_FirstRunUnlocksBike1AndTheArrowsBrowse ()
+	public void FirstRunUnlocksBike1AndTheArrowsBrowse ()
 	{
 		Start("BikeSelection");
 		Assert.Equal((1, 0, 0), (Pref("BikeStatus_1"), Pref("BikeStatus_2"), Pref("BikeStatus_6")));
@@ -58,7 +58,7 @@ public class BikeSelectionTests : World
 	}
 
 	[Fact]
-	public void Job08_ThreeWatchedVideosUnlockTheBike ()
+	public void ThreeWatchedVideosUnlockTheBike ()
 	{
 		Start("BikeSelection");
 		ShowBike(2);
@@ -124,7 +124,7 @@ public class BikeSelectionTests : World
 	}
 
 	[Fact]
-	public void Job09_SelectOnALockedBikeBuysItsProduct ()
+	public void SelectOnALockedBikeBuysItsProduct ()
 	{
 		Start("BikeSelection");
 		ShowBike(2);

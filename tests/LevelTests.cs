@@ -16,7 +16,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void Job03_ThrottleAndBrakeDriveTheBike ()
+	public void ThrottleAndBrakeDriveTheBike ()
 	{
 		Start("level2");
 		Buttons.rightButtonDown();
@@ -47,7 +47,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void Job04_PauseResumeRestartAndAlertCancel ()
+	public void PauseResumeRestartAndAlertCancel ()
 	{
 		Start("level2");
 		Wait(1);
@@ -72,7 +72,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void Job10_HudShowsTheLevelHelpAndLabelsAndTheDoorsMove ()
+	public void HudShowsTheLevelHelpAndLabelsAndTheDoorsMove ()
 	{
 		Start("level1");
 		Assert.True(Shown("HelpScreen") && !Shown("HUD"));
@@ -113,7 +113,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void Job11_LoadingScreenFillsCountsAndStartsTheGame ()
+	public void LoadingScreenFillsCountsAndStartsTheGame ()
 	{
 		ScrollLevel.isComingFromAreaScene = true;
 		Start("level3");
@@ -144,7 +144,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void Job12_WinAddsCoinsOnceThenTypesCountsAndPopsStars ()
+	public void WinAddsCoinsOnceThenTypesCountsAndPopsStars ()
 	{
 		Start("level2");
 		GamePlayUIManager.coinsCollected = 7;
@@ -199,7 +199,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void Job13_LoseShowsThePanelAndPausesTheEngine ()
+	public void LoseShowsThePanelAndPausesTheEngine ()
 	{
 		Start("level2");
 		BikeController.crashed = true;
@@ -220,7 +220,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void Job14_RestartFromCheckpointBringsANewBikeAndResetsTheLevel ()
+	public void RestartFromCheckpointBringsANewBikeAndResetsTheLevel ()
 	{
 		Start("level2");
 		Trigger("TowerTrigger", "Bike");
@@ -246,7 +246,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void Job15_TrickTextGrowsShrinksAndHides ()
+	public void TrickTextGrowsShrinksAndHides ()
 	{
 		Start("level2");
 		FlipText.instance.instantiateFlipText("Wheelie");
@@ -264,7 +264,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void Job16_TriggersAnimateHideAndDropOnceForThePlayer ()
+	public void TriggersAnimateHideAndDropOnceForThePlayer ()
 	{
 		Start("level2");
 		Trigger("TowerTrigger", "Bike");
@@ -296,7 +296,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void Job17_PlatformMovesFromThePlayersEntryToItsStop ()
+	public void PlatformMovesFromThePlayersEntryToItsStop ()
 	{
 		Start("level2");
 		Wait(0.5f);
@@ -311,7 +311,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void Job18_RiderFollowsTheBike ()
+	public void RiderFollowsTheBike ()
 	{
 		Start("level2");
 		Find("Bike").transform.rotation = new Quaternion(0, 0.6f, 0, 0.8f);

@@ -6,7 +6,7 @@ using Xunit;
 public class MenuTests : World
 {
 	[Fact]
-	public void Job01_IntroSlidesTheCharactersInThenUnlocksHelp ()
+	public void IntroSlidesTheCharactersInThenUnlocksHelp ()
 	{
 		Start("FirstScene");
 		Assert.True(Shown("GameEssential"));
@@ -28,7 +28,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void Job02_HelpLoadsOneFrameLaterOnlyOnceTheIntroHasEnded ()
+	public void HelpLoadsOneFrameLaterOnlyOnceTheIntroHasEnded ()
 	{
 		Start("FirstScene");
 		Get<ButtonHandler>().LoadHelpScene();
@@ -72,7 +72,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void Job19_CursorFollowsTheMouse ()
+	public void CursorFollowsTheMouse ()
 	{
 		Start("FirstScene");
 		Input.SetMousePosition(100, 200);
@@ -81,7 +81,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void Job20_GradientColoursFromBottomToTopAndAnInactiveOneLeavesThem ()
+	public void GradientColoursFromBottomToTopAndAnInactiveOneLeavesThem ()
 	{
 		Start("FirstScene");
 		Gradient gradient = Find("Title").GetComponent<Gradient>();
@@ -102,7 +102,7 @@ public class MenuTests : World
 	[Theory]
 	[InlineData("MoreApps", "opens https://itunes.apple.com/us/developer/")]
 	[InlineData("RateUs", "opens https://itunes.apple.com/app/")]
-	public void Job21_StoreButtonsPlayTheSoundAndOpenThePage (string button, string opened)
+	public void StoreButtonsPlayTheSoundAndOpenThePage (string button, string opened)
 	{
 		Start("FirstScene");
 		Find(button).GetComponent<Button>().onClick.Invoke();
@@ -111,7 +111,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void Job22_LeaderboardAndAchievementRequestsSetTheNativeFlags ()
+	public void LeaderboardAndAchievementRequestsSetTheNativeFlags ()
 	{
 		JCBridge.SubmitScore(2, 4100);
 		JCBridge.LaunchLeaderboards();
